@@ -1,0 +1,791 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Windows.Forms;
+using Aspose.Email.Mapi;
+using Aspose.Email.Storage.Pst;
+using System.IO;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using BrightIdeasSoftware;
+namespace vMailOLMtoPSTConverter
+{
+    public partial class GMailMigrator : Form
+    {
+
+        public List<clsFolderList> FolderList { get; set; }
+        public List<OLMFolderInfo> olmfolderInfo { get; set; }
+        public List<OLMFileInfo> olmfileInfo { get; set; }
+        public SevenZip.SevenZipExtractor zipfile { get; set; }
+
+        public string SoftwareAs { get; set; }
+        string errormessage = "";
+        public ixrenix_comman_api.Product pd { get; set; }
+   public ixrenix_comman_api.Lisense lc { get; set; }
+        public bool connecting_thread { get; set; }
+        public TreeView treeView { get; set; }
+         public string tempPath { get; set; }
+        public string DestinationStoreName { get; set; }
+        public string SourceOSTPath { get; set; }
+
+        Aspose.Email.Storage.Pst.PersonalStorage personalStorage;
+        Aspose.Email.Storage.Pst.PersonalStorage pst;
+        string rootFolder = "Inbox";
+        Aspose.Email.Clients.Imap.ImapFolderInfo CurrentFolder;
+        Aspose.Email.Storage.Pst.FolderInfo currentFolder;
+        OLMFileReader olmreader;
+        string pd_title = null;
+        sourceFileList globalsoFileList = new sourceFileList();
+
+        List<TreeNode> ListTreeNode = new List<TreeNode>();
+        public String defaultusername { get; set; }
+        public List<sourceFileList> sourceFileListData { get; set; }
+        Aspose.Email.Clients.Imap.ImapFolderInfoCollection folderInfoColl;
+        private OLMFolderInfo _olm_Current_selected_Folder { get; set; }
+        bool cancel_process = false;
+
+        public List<string> MailBoxList { get; set; }
+        public GMailMigrator()
+        {
+            InitializeComponent();
+        }
+        public Aspose.Email.Clients.Imap.ImapClient imapclientservices { get; set; }
+        bool prefixInbox = false;
+        private void GMailMigrator_Load(object sender, EventArgs e)
+        {
+            pd_title = pd.pd_title;
+            olmreader = new OLMFileReader();
+            olmreader.tempPath = this.tempPath;
+            olmreader.olmfileInfo = olmfileInfo;
+            olmreader.olmfolderInfo = this.olmfolderInfo;
+            olmreader.zipfile = this.zipfile;
+
+            try
+            {
+                // Fills in only entries whose Mailbox is empty; preset mappings are kept. The
+                // first mailbox whose part before "@" matches the file name's part before "@",
+                // ignoring case, wins. Otherwise defaultusername is used.
+                foreach (var csgb in sourceFileListData)
+                {
+                    if (string.IsNullOrEmpty(csgb.Mailbox))
+                    {
+                        try
+                        {
+                            csgb.Status = "Pending";
+                            bool isauto = false;
+                            string sfile = csgb.FileName;
+                            string[] sftg = sfile.Split('@');
+                            if (sftg.Count() > 1)
+                            {
+                                sfile = sftg[0];
+                            }
+
+
+
+                            foreach (string ucvd in MailBoxList)
+                            {
+                                try
+                                {
+                                    string uc2 = "";
+                                    string[] ftg = ucvd.Split('@');
+                                    if (ftg.Count() > 1)
+                                    {
+                                        // A mailbox without "@" leaves uc2 empty and so never
+                                        // matches a non-empty file name.
+                                        uc2 = ftg[0];
+                                    }
+                                    if (sfile.ToLower() == uc2.ToLower())
+                                    {
+                                        isauto = true;
+                                        csgb.Mailbox = ucvd;
+                                        break;
+                                    }
+                                }
+                                catch
+                                {
+                                }
+                            }
+                            if (!isauto)
+                            {
+                                csgb.Mailbox = defaultusername;
+                            }
+                        }
+                        catch
+                        {
+                        }
+                    }
+                }
+            }
+            catch
+            {
+            }
+
+            this.objectListView1.AddObjects(sourceFileListData);
+        }
+
+        /// <summary>
+        /// Appends all descendants of Node in depth-first pre-order. Node itself is not added.
+        /// </summary>
+        public void BuildTreeNodeList(List<TreeNode> Nodes, TreeNode Node)
+        {
+
+            foreach (TreeNode subNode in Node.Nodes)
+            {
+                Nodes.Add(subNode);
+                BuildTreeNodeList(Nodes, subNode);
+            }
+        }
+        /// <summary>
+        /// The first node whose FullPath equals fullpath decides. Without a match the result is
+        /// false.
+        /// </summary>
+        private bool CheckFolderForSave(string fullpath)
+        {
+            bool ret = false;
+            foreach (TreeNode nd in ListTreeNode)
+            {
+                if (nd.FullPath == fullpath)
+                {
+                    if (nd.Checked)
+                    {
+                        ret = true;
+                        break;
+                    }
+                    else
+                    {
+                        ret = false;
+                        break;
+
+                    }
+                }
+
+            }
+            return ret;
+        }
+
+        private void button2_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        /// <summary>
+        /// While a run is active the flag is checked between source files, folders and messages, so
+        /// the current message finishes first. Once the run ends the button reads "Exit" and closes
+        /// the form.
+        /// </summary>
+        private void button5_Click(object sender, EventArgs e)
+
+        {
+            if (buttonCancel.Text == "Cancel")
+            {
+                cancel_process = true;
+
+            }
+            else
+            {
+                this.Close();
+            }
+        }
+        private bool IsValidEmail(string email)
+        {
+            try
+            {
+                var addr = new System.Net.Mail.MailAddress(email);
+                return addr.Address == email;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Recreates folderPath on the server one segment at a time, creating each missing parent
+        /// before its child, and returns the info of the last segment. It returns null when any
+        /// step outside the per-segment retry throws, for example when no segment survives the
+        /// cleanup below.
+        /// </summary>
+        private Aspose.Email.Clients.Imap.ImapFolderInfo CreateFolder(string folderPath, string FolderType)
+        {
+            try
+            {
+                int counter = 0;
+                // Case-sensitive and for every occurrence: "INBOX" becomes "Inbox", but "inbox" is
+                // left as is.
+                folderPath = folderPath.Replace("INBOX", "Inbox");
+
+                Aspose.Email.Clients.Imap.ImapFolderInfo inboxInfo1 = null;
+
+                string flr = "";
+                while (true)
+                {
+                    if (prefixInbox)
+                    {
+                        folderPath = "Inbox\\" + folderPath;
+                    }
+
+                    // A "/" inside a name becomes a space before the split, so it never creates an
+                    // extra level. For example "Sent/Old\Work" becomes the two levels "Sent Old"
+                    // and "Work". Square brackets are dropped, so "[Notes]" becomes "Notes".
+                    folderPath = folderPath.Replace("/", " ");
+                    folderPath = folderPath.Replace("[", "");
+                    folderPath = folderPath.Replace("]", "");
+                    flr = "";
+                    bool retry = false;
+                    try
+                    {
+                        var foldeTestArr = folderPath.Split(new string[] { "\\", "/" }, StringSplitOptions.RemoveEmptyEntries);
+                        foreach (var fo in foldeTestArr)
+                        {
+                            try
+                            {
+                                if (!string.IsNullOrEmpty(fo))
+                                {
+                                    flr += fo;
+                                    if (!imapclientservices.ExistFolder(flr))
+                                    {
+                                        imapclientservices.CreateFolder(flr);
+                                    }
+                                    // flr always ends with the server delimiter, and the Substring
+                                    // below removes that one trailing character. With delimiter
+                                    // "/", "a.olm\Inbox\Work" builds "a.olm/Inbox/Work/" and ends
+                                    // as "a.olm/Inbox/Work".
+                                    flr += imapclientservices.Delimiter;
+                                }
+                            }
+                            catch (Exception dr)
+                            {
+                                // Each failing segment restarts the whole path with an "Inbox"
+                                // prefix while counter is at most 5. Later failures are not
+                                // retried and that segment is left out of flr. prefixInbox is a
+                                // field, so once set it also applies to every later folder of the
+                                // run.
+                                if (counter <= 5)
+                                {
+                                    counter++;
+                                    prefixInbox = true;
+                                    retry = true;
+                                    break;
+                                }
+                                counter++;
+                            }
+                        }
+                        if (retry)
+                        {
+                            continue;
+                        }
+                        break;
+                    }
+                    catch
+                    {
+                        break;
+                    }
+                }
+                folderPath = flr.Substring(0, flr.Length - 1);
+
+
+                if (imapclientservices.ExistFolder(folderPath))
+                {
+                    inboxInfo1 = imapclientservices.GetFolderInfo(folderPath);
+                }
+                else
+                {
+                    imapclientservices.CreateFolder(folderPath);
+                    inboxInfo1 = imapclientservices.GetFolderInfo(folderPath);
+                }
+                return inboxInfo1;
+            }
+            catch (Exception ex)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Falls back to the folder named exactly "Inbox" in folderInfoColl. The result is still
+        /// null when that collection is null or has no such folder.
+        /// </summary>
+        private Aspose.Email.Clients.Imap.ImapFolderInfo InitFolderPathID(string folderpath, string folderType)
+        {
+            Aspose.Email.Clients.Imap.ImapFolderInfo destinationStore = null;
+            try
+            {
+                destinationStore = CreateFolder(folderpath, folderType);
+                if (destinationStore == null)
+                {
+                    if (folderInfoColl != null)
+                    {
+                        foreach (Aspose.Email.Clients.Imap.ImapFolderInfo fi in folderInfoColl)
+                        {
+                            if (fi.Name == "Inbox")
+                            {
+                                destinationStore = fi;
+                                break;
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                if (folderInfoColl != null)
+                {
+                    foreach (Aspose.Email.Clients.Imap.ImapFolderInfo fi in folderInfoColl)
+                    {
+                        if (fi.Name == "Inbox")
+                        {
+                            destinationStore = fi;
+                            break;
+                        }
+                    }
+                }
+            }
+            return destinationStore;
+        }
+
+        /// <summary>
+        /// Archive mode returns entries whose FolderPath equals folderpath exactly and whose name
+        /// contains ".xml". Extracted-file mode ignores folderpath and takes the files of
+        /// _olm_Current_selected_Folder that still exist on disk. Any error yields the list
+        /// gathered so far, possibly empty.
+        /// </summary>
+        private List<OLMFolderFiles> getOLMCurrentFolderFileList(string folderpath)
+        {
+            List<OLMFolderFiles> olmFolderFilesgb = new List<OLMFolderFiles>();
+            try
+            {
+                if (!globalsoFileList.isFiletoFolderOption)
+                {
+                    if (globalsoFileList.olmfileInfo != null)
+                    {
+                        foreach (var oCur in globalsoFileList.olmfileInfo)
+                        {
+                            if (folderpath == oCur.FolderPath && oCur.FileName.ToLower().Contains(".xml"))
+                            {
+                                OLMFolderFiles fds = new OLMFolderFiles();
+                                fds.entry = oCur.entry;
+                                olmFolderFilesgb.Add(fds);
+                            }
+
+                        }
+                    }
+                }
+                else
+                {
+                    if (_olm_Current_selected_Folder != null && _olm_Current_selected_Folder.message_fileList != null)
+                    {
+                        foreach (var filegb in _olm_Current_selected_Folder.message_fileList)
+                        {
+                            if (File.Exists(filegb))
+                            {
+                                OLMFolderFiles fds = new OLMFolderFiles();
+                                fds.message_file = filegb;
+                                olmFolderFilesgb.Add(fds);
+                            }
+                        }
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+
+            }
+            return olmFolderFilesgb;
+        }
+        /// <summary>
+        /// Runs on a BackgroundWorker thread, so every control update goes through Invoke when
+        /// InvokeRequired.
+        /// </summary>
+        private void LoadData(object sender, DoWorkEventArgs doWorkEventArgs)
+        {
+            string nodeText;
+            if (sourceFileListData.Count == 0)
+            {
+
+            }
+            else
+            {
+                try
+                {
+
+
+                    // Import stays disabled for the whole run, so a second click cannot start a
+                    // parallel worker.
+                    if (this.buttonImport.InvokeRequired)
+                    {
+                        this.buttonImport.Invoke(new MethodInvoker(delegate ()
+                        {
+                            buttonCancel.Text = "Cancel";
+                            this.buttonImport.Enabled = false;
+
+                        }));
+                    }
+                    else
+                    {
+                        buttonCancel.Text = "Cancel";
+                        this.buttonImport.Enabled = false;
+                    }
+                    // Cleared here so a cancel from an earlier run does not stop this one at once.
+                    cancel_process = false;
+
+                    foreach (sourceFileList sourceFileListObj in sourceFileListData)
+                    {
+                        if (cancel_process)
+                            break;
+
+                        // getOLMCurrentFolderFileList and the extraction below read
+                        // globalsoFileList, so it must point at this entry before the folder loop.
+                        // The shared olmreader is re-pointed at this entry's archive for the same
+                        // reason.
+                        globalsoFileList = sourceFileListObj;
+                        this.olmreader.szFastConversion = sourceFileListObj.isFiletoFolderOption;
+
+                        this.olmreader.olmfolderInfo = this.olmfolderInfo = sourceFileListObj.olmfolderInfo;
+                        this.olmreader.olmfileInfo = olmfileInfo = sourceFileListObj.olmfileInfo;
+                        this.olmreader.zipfile = zipfile = sourceFileListObj.zipfile;
+                        this.olmreader.tempPath = tempPath = sourceFileListObj.tempPath;
+                        this.DestinationStoreName = sourceFileListObj.FileName;
+
+                        sourceFileListObj.Status = "Running";
+
+                        foreach (var oFolder in olmfolderInfo)
+                        {
+                            if (cancel_process)
+                                break;
+                            if (oFolder.TreeNode.Checked)
+                            if (!cancel_process)
+                            {
+                                    int messageTotalCount;
+
+                                    // Turns the archive tree path into the server path under the
+                                    // file name. For example "a.olm" +
+                                    // "Local\com.microsoft.__Messages\Inbox (1)" becomes
+                                    // "a.olm\Inbox 1". Replace removes every occurrence, not only
+                                    // the first.
+                                    string SaveFolderPath = this.DestinationStoreName + "\\" + oFolder.FolderTreePath;
+                                    SaveFolderPath = SaveFolderPath.Replace("Local\\", "");
+                                    SaveFolderPath = SaveFolderPath.Replace("Local/", "");
+
+                                    SaveFolderPath = SaveFolderPath.Replace("com.microsoft.__Messages\\", "");
+                                    SaveFolderPath = SaveFolderPath.Replace("com.microsoft.__Messages/", "");
+                                    SaveFolderPath = SaveFolderPath.Replace("(", "");
+                                    SaveFolderPath = SaveFolderPath.Replace(")", "");
+                                    SaveFolderPath = SaveFolderPath.Replace("$", "");
+                                    if (!oFolder.FolderPath.Contains(@"com.microsoft.__Attachments") & !string.IsNullOrEmpty(SaveFolderPath))
+                                    {
+                                        nodeText = oFolder.FolderPath;
+                                        olmreader._olm_Current_selected_Folder = _olm_Current_selected_Folder = oFolder;
+
+                                        List <OLMFolderFiles> olmFolderFilesgb3 = new List<OLMFolderFiles>();
+                                        olmFolderFilesgb3 = getOLMCurrentFolderFileList(nodeText);
+                                        messageTotalCount = olmFolderFilesgb3.Count;
+                                        if (messageTotalCount > 0)
+                                        {
+                                            try
+
+                                            {
+
+                                                // If no folder can be resolved, CurrentFolder is
+                                                // null and ImportOffice365Server skips every message
+                                                // of this folder.
+                                                CurrentFolder = InitFolderPathID(SaveFolderPath, "");
+                                                // Subscribing as well makes the folder appear in
+                                                // clients that list only subscribed folders.
+                                                imapclientservices.SelectFolder(CurrentFolder.Name);
+
+                                                imapclientservices.SubscribeFolder(imapclientservices.CurrentFolder.Name);
+
+                                            }
+                                            catch (Exception ex)
+                                            {
+
+                                            }
+
+
+
+                                            try
+                                            {
+                                                if (this.buttonImport.InvokeRequired)
+                                                {
+                                                    this.buttonImport.Invoke(new MethodInvoker(delegate ()
+                                                    {
+                                                        this.objectListView1.RefreshObject(sourceFileListObj);
+                                                        // The maximum is the count of all listed entries,
+                                                        // including non-email ones, so the bar can stop
+                                                        // short of full.
+                                                        this.progressBar1.Maximum = messageTotalCount;
+                                                        this.labelFol.Text = "Current Running Folder : " + SaveFolderPath;
+                                                    }));
+                                                }
+                                                else
+                                                {
+                                                    this.objectListView1.RefreshObject(sourceFileListObj);
+                                                    this.progressBar1.Maximum = messageTotalCount;
+                                                    this.labelFol.Text = "Current Running Folder : " + SaveFolderPath;
+                                                }
+
+                                                if (olmFolderFilesgb3.Count > 0)
+                                                {
+                                                    int foldermessageindex = 0;
+                                                    foreach (OLMFolderFiles mgf in olmFolderFilesgb3)
+                                                    {
+                                                        try
+                                                        {
+                                                            if (cancel_process)
+                                                                break;
+                                                            OLMMessageInfo oliteminfo = null;
+                                                            if (!globalsoFileList.isFiletoFolderOption)
+                                                            {
+                                                                oliteminfo = olmreader.ExtractOLMMessageNew(olmreader.zipfile, mgf.entry, mgf.entry.FileName);
+                                                            }
+                                                            else
+                                                            {
+                                                                oliteminfo = olmreader.ExtractOLMMessageNew(mgf.message_file, globalsoFileList.isFiletoFolderOption);
+                                                            }
+
+
+                                                            if (oliteminfo != null && oliteminfo.messagetype == "email")
+                                                            {
+                                                                // Trial cap. foldermessageindex counts email items
+                                                                // that reached this point, including ones filtered
+                                                                // out by message class below. Without the "full"
+                                                                // licence a folder stops after 30 such items
+                                                                // (indexes 0 to 29).
+                                                                if (SoftwareAs.ToLower() != "full" && foldermessageindex > 29)
+                                                                {
+
+                                                                    break;
+                                                                }
+
+                                                                try
+                                                                {
+
+                                                                    var msg = olmreader.CreateMapiMessage(oliteminfo);
+
+                                                                    // Only items whose class contains none of these
+                                                                    // substrings are appended. They still count toward
+                                                                    // foldermessageindex.
+                                                                    if (!msg.MessageClass.ToLower().Contains("activity") && !msg.MessageClass.ToLower().Contains("contact") && !msg.MessageClass.ToLower().Contains("appointment") && !msg.MessageClass.ToLower().Contains("task") && !msg.MessageClass.ToLower().Contains("stickynote") && !msg.MessageClass.ToLower().Contains("distlist"))
+                                                                    {
+                                                                        ImportOffice365Server(msg.MessageClass, msg);
+                                                                    }
+
+                                                                    foldermessageindex++;
+                                                                    if (this.buttonImport.InvokeRequired)
+                                                                    {
+                                                                        this.buttonImport.Invoke(new MethodInvoker(delegate ()
+                                                                        {
+                                                                            this.progressBar1.Value = foldermessageindex;
+                                                                            if (msg.Subject != null)
+                                                                            {
+                                                                                string msgfgcs = "Please wait Saving Message : (" + foldermessageindex.ToString() + "/" + messageTotalCount.ToString() + " Items) " + System.Environment.NewLine + msg.Subject.ToString();
+                                                                                this.toolStripStatusL1.Text = msgfgcs;
+                                                                            }
+                                                                        }));
+                                                                    }
+                                                                    else
+                                                                    {
+                                                                        if (msg.Subject != null)
+                                                                        {
+                                                                            string msgfgcs = "Please wait Saving Message : (" + foldermessageindex.ToString() + "/" + messageTotalCount.ToString() + " Items) " + System.Environment.NewLine + msg.Subject.ToString();
+                                                                            this.toolStripStatusL1.Text = msgfgcs;
+                                                                        }
+                                                                    }
+                                                                }
+                                                                catch
+                                                                {
+                                                                }
+                                                            }
+                                                        }
+                                                        catch
+                                                        {
+
+                                                        }
+                                                    }
+                                                }
+
+
+                                            }
+                                            catch
+                                            {
+
+                                            }
+
+                                        }
+                                    }
+
+
+                                }
+
+                        }
+                        sourceFileListObj.Status = "Completed";
+                        if (this.buttonImport.InvokeRequired)
+                        {
+                            this.buttonImport.Invoke(new MethodInvoker(delegate ()
+                            {
+                                this.objectListView1.RefreshObject(sourceFileListObj);
+                            }));
+                        }
+                        else
+                        {
+                            this.objectListView1.RefreshObject(sourceFileListObj);
+                        }
+                    }
+
+                    if (this.buttonImport.InvokeRequired)
+                    {
+                        this.buttonImport.Invoke(new MethodInvoker(delegate ()
+                        {
+                            this.buttonImport.Enabled = true;
+                            this.progressBar1.Value = 0;
+                            this.buttonImport.Text = "Completed";
+                            this.buttonCancel.Text = "Exit";
+                            this.labelFol.Text = "--------";
+                            this.toolStripStatusL1.Text = "Saving process has been completed successfully";
+                        }));
+                    }
+                    else
+                    {
+                        this.buttonImport.Enabled = true;
+                        this.progressBar1.Value = 0;
+                        this.buttonImport.Text = "Completed";
+                        this.buttonCancel.Text = "Exit";
+                        this.labelFol.Text = "--------";
+                        this.toolStripStatusL1.Text = "Saving process has been completed successfully";
+                    }
+                }
+                catch
+                {
+
+                }
+
+            }
+
+        }
+
+        private void ImportOffice365Server(string itemType, MapiMessage message)
+        {
+            try
+            {
+                if (CurrentFolder != null)
+                {
+                    try
+                    {
+
+
+                        if (itemType == "IPF.Note" || itemType == "IPM.Note")
+                        {
+                            ImportMailItems(message);
+                        }
+                        else
+                        {
+                            ImportMailItems(message);
+
+                        }
+                    }
+                    catch (Exception e)
+                    { }
+                }
+            }
+            catch
+            {
+            }
+
+        }
+        /// <summary>
+        /// Adds each backslash-separated part separately and skips empty parts, so the leading "\"
+        /// in "\temp-1A.eml" is not read as a rooted path. A rooted second argument would make
+        /// Path.Combine discard sourcePath.
+        /// </summary>
+        private string PathCombine(string sourcePath, string append)
+        {
+            if (!string.IsNullOrEmpty(append))
+            {
+                var sbString = append.Split('\\');
+                foreach (string sb in sbString)
+                {
+                    if (!string.IsNullOrEmpty(sb))
+                    {
+                        sourcePath = Path.Combine(sourcePath, sb);
+                    }
+                }
+            }
+            return sourcePath;
+        }
+        private void ImportMailItems(MapiMessage message)
+        {
+            try
+            {
+                // The message goes to the server by file path, so it is first written as EML under
+                // a random name in tempPath.
+                string savedmsg = PathCombine(tempPath, "\\temp-" + GetFormNumber() + ".eml");
+                Aspose.Email.SaveOptions op = Aspose.Email.SaveOptions.DefaultEml;
+
+                message.Save(savedmsg, op);
+
+                try
+                {
+
+
+                    if (imapclientservices != null && imapclientservices.CurrentFolder != null && imapclientservices.CurrentFolder.Name != null)
+                    {
+                        imapclientservices.AppendMessage(imapclientservices.CurrentFolder.Name, savedmsg);
+                    }
+
+                    // The delete runs only when AppendMessage returns without throwing.
+                    File.Delete(savedmsg);
+                }
+                catch (Exception ex2)
+                {
+                }
+            }
+            catch (Exception ex)
+            {
+
+            }
+
+        }
+        /// <summary>
+        /// XORs the four 32-bit words of a new Guid and prints the result as hex without leading
+        /// zeros. For example the words 1, 2, 4 and 8 give 0xF, printed "F".
+        /// </summary>
+        public string GetFormNumber()
+        {
+            byte[] buffer = Guid.NewGuid().ToByteArray();
+            uint iRoot = BitConverter.ToUInt32(buffer, 0)
+                         ^ BitConverter.ToUInt32(buffer, 4)
+                         ^ BitConverter.ToUInt32(buffer, 8)
+                         ^ BitConverter.ToUInt32(buffer, 12);
+            return iRoot.ToString("X");
+        }
+        private void buttonImport_Click(object sender, EventArgs e)
+        {
+
+            cancel_process = false;
+            // After a run the button reads "Completed", so a later click closes the form instead
+            // of importing again.
+            if (buttonImport.Text == "Import Now")
+            {
+                try
+                {
+                    BackgroundWorker bw = new BackgroundWorker();
+
+                    bw.DoWork += new DoWorkEventHandler(LoadData);
+                    bw.RunWorkerAsync();
+                }
+                catch (Exception ex)
+                {
+
+                }
+            }
+            else
+            {
+                this.Close();
+            }
+        }
+    
+    }
+}
