@@ -177,7 +177,7 @@ public class GMailMigratorTests
     public void ImportNow_CopiesEachFoldersEmailsUnderTheFileName()
     {
         string name = "import" + Run;
-        string attachment = "Local/com.microsoft.__Attachments/att1";
+        string attachment = "Local/com.microsoft.__Attachments/att1.xml";
         GMailMigrator form = Start(Olm(name,
             Messages + "Inbox/1.xml", Email("A text", "<OPFMessageCopyCCAddresses><emailAddress OPFContactEmailAddressAddress=\"carol@example.com\" OPFContactEmailAddressName=\"Carol\"/></OPFMessageCopyCCAddresses>"
                 + "<OPFMessageCopyBody>plain body</OPFMessageCopyBody><OPFMessageCopyAttachmentList><messageAttachment OPFAttachmentName=\"note.txt\" OPFAttachmentContentType=\"text/plain\" OPFAttachmentURL=\"" + attachment + "\"/></OPFMessageCopyAttachmentList>"),
@@ -214,7 +214,7 @@ public class GMailMigratorTests
     public void ImportFromExtractedFiles_ReadsItemsAndAttachmentsFromDisk()
     {
         string name = "extract" + Run;
-        string attachment = "Local/com.microsoft.__Attachments/att1";
+        string attachment = "Local/com.microsoft.__Attachments/att1.xml";
         GMailMigrator form = Start("--extract", Olm(name,
             Messages + "Inbox/1.xml", Email("A", "<OPFMessageCopyBody>text</OPFMessageCopyBody><OPFMessageCopyAttachmentList><messageAttachment OPFAttachmentName=\"note.txt\" OPFAttachmentURL=\"" + attachment + "\"/></OPFMessageCopyAttachmentList>"),
             Messages + "Inbox/Work/1.xml", Email("Work"),
