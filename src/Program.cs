@@ -8,8 +8,6 @@ namespace vMailOLMtoPSTConverter
 {
     public static class Program
     {
-        public const string Usage = "Usage: GMailMigrator.exe [--extract] <imap-host> <port> <user> <password> <file.olm> [<file.olm> ...]";
-
         [STAThread]
         public static int Main(string[] args)
         {
@@ -37,7 +35,7 @@ namespace vMailOLMtoPSTConverter
             args = args.Skip(extract ? 1 : 0).ToArray();
             if (args.Length < 5)
             {
-                throw new ArgumentException(Usage);
+                throw new ArgumentException("Usage: GMailMigrator.exe [--extract] <imap-host> <port> <user> <password> <file.olm> [<file.olm> ...]");
             }
             string missing = args.Skip(4).FirstOrDefault(f => !File.Exists(f));
             if (missing != null)
