@@ -88,8 +88,8 @@ public class GMailMigratorTests
         WaitFor(() => Find<Button>(form, "buttonImport").Text == "Completed");
     }
 
-    /// <summary>The messages of a server folder, null when it does not exist.</summary>
-    static List<MimeMessage> Read(string folderName, bool subscribed = true)
+    /// <summary>The messages of a subscribed server folder, null when it does not exist.</summary>
+    static List<MimeMessage> Read(string folderName)
     {
         using (var client = new MailKit.Net.Imap.ImapClient())
         {
@@ -104,7 +104,7 @@ public class GMailMigratorTests
             {
                 return null;
             }
-            Assert.Equal(subscribed, folder.IsSubscribed);
+            Assert.True(folder.IsSubscribed);
             folder.Open(FolderAccess.ReadOnly);
             return Enumerable.Range(0, folder.Count).Select(i => folder.GetMessage(i)).OrderBy(m => m.Subject).ToList();
         }
@@ -201,8 +201,8 @@ public class GMailMigratorTests
         Assert.Null(inbox[1].TextBody);
         Assert.Equal("Work", Read(name + ".olm/Inbox/Work").Single().Subject);
         Assert.Equal("Bill", Read(name + ".olm/Old 2019 Bills").Single().Subject);
-        Assert.Null(Read(name + ".olm/Local/com.microsoft.__Attachments", false));
-        Assert.Null(Read(name + ".olm/com.microsoft.__Attachments", false));
+        Assert.Null(Read(name + ".olm/Local/com.microsoft.__Attachments"));
+        Assert.Null(Read(name + ".olm/com.microsoft.__Attachments"));
 
         Assert.Equal("Completed", form.sourceFileListData[0].Status);
         Assert.Equal("Exit", Find<Button>(form, "buttonCancel").Text);
