@@ -5,11 +5,8 @@
 #   bash tools/dovecot.sh start | stop
 set -e
 DIR=${IMAP_DIR:-/tmp/gmailmigrator-imap}
-if [ "$1" = stop ]; then
-    doveadm -c "$DIR/dovecot.conf" stop 2>/dev/null || true
-    exit 0
-fi
 [ -f "$DIR/dovecot.conf" ] && { doveadm -c "$DIR/dovecot.conf" stop 2>/dev/null || true; }
+[ "$1" = stop ] && exit 0
 rm -rf "$DIR"
 mkdir -p "$DIR/run" "$DIR/mail"
 chown nobody "$DIR/mail"
