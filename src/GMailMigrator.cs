@@ -219,8 +219,10 @@ namespace vMailOLMtoPSTConverter
                 Aspose.Email.Clients.Imap.ImapFolderInfo inboxInfo1 = null;
 
                 string flr = "";
+                string sourcePath = folderPath;
                 while (true)
                 {
+                    folderPath = sourcePath;
                     if (prefixInbox)
                     {
                         folderPath = "Inbox\\" + folderPath;
@@ -270,6 +272,7 @@ namespace vMailOLMtoPSTConverter
                                     break;
                                 }
                                 counter++;
+                                flr = flr.Remove(flr.Length - fo.Length);
                             }
                         }
                         if (retry)
@@ -635,6 +638,11 @@ namespace vMailOLMtoPSTConverter
                         }
                     }
 
+                    string endText = "Saving process has been completed successfully";
+                    if (errormessage != "")
+                    {
+                        endText = "Saving process has been completed with errors : " + System.Environment.NewLine + errormessage;
+                    }
                     if (this.buttonImport.InvokeRequired)
                     {
                         this.buttonImport.Invoke(new MethodInvoker(delegate ()
@@ -644,7 +652,7 @@ namespace vMailOLMtoPSTConverter
                             this.buttonImport.Text = "Completed";
                             this.buttonCancel.Text = "Exit";
                             this.labelFol.Text = "--------";
-                            this.toolStripStatusL1.Text = "Saving process has been completed successfully";
+                            this.toolStripStatusL1.Text = endText;
                         }));
                     }
                     else
@@ -654,7 +662,7 @@ namespace vMailOLMtoPSTConverter
                         this.buttonImport.Text = "Completed";
                         this.buttonCancel.Text = "Exit";
                         this.labelFol.Text = "--------";
-                        this.toolStripStatusL1.Text = "Saving process has been completed successfully";
+                        this.toolStripStatusL1.Text = endText;
                     }
                 }
                 catch
@@ -734,13 +742,13 @@ namespace vMailOLMtoPSTConverter
                     {
                         imapclientservices.AppendMessage(imapclientservices.CurrentFolder.Name, savedmsg);
                     }
-
-                    // The delete runs only when AppendMessage returns without throwing.
-                    File.Delete(savedmsg);
                 }
                 catch (Exception ex2)
                 {
+                    // Shown when the run ends, in place of the success message.
+                    errormessage = ex2.Message;
                 }
+                File.Delete(savedmsg);
             }
             catch (Exception ex)
             {

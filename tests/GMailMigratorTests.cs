@@ -211,6 +211,22 @@ public class GMailMigratorTests
     }
 
     [Fact]
+    public void ImportNow_PutsAFolderTheServerRefusesUnderInboxOnceAndReportsARefusedMessage()
+    {
+        // The local server refuses folder names over 255 characters and messages over 64 KB.
+        string name = "refused" + Run;
+        GMailMigrator form = Start(Olm(name,
+            Messages + "Inbox/1.xml", Email("Fits"),
+            Messages + "Inbox/2.xml", Email("Too big", "<OPFMessageCopyBody>" + new string('x', 70000) + "</OPFMessageCopyBody>"),
+            Messages + new string('L', 256) + "/1.xml", Email("Long")));
+        Import(form);
+        Assert.Equal("Fits", Read(name + ".olm/Inbox").Single().Subject);
+        Assert.Equal("Long", Read("Inbox/" + name + ".olm").Single().Subject);
+        Assert.Contains("Mail size is larger", Find<Label>(form, "toolStripStatusL1").Text);
+        form.Close();
+    }
+
+    [Fact]
     public void ImportFromExtractedFiles_ReadsItemsAndAttachmentsFromDisk()
     {
         string name = "extract" + Run;

@@ -1,7 +1,8 @@
 #!/bin/bash
 # Starts or stops a local IMAP server (Debian's dovecot) for runs and tests, from a config of its own:
 # 127.0.0.1, port $IMAP_PORT (10143), account tester@example.com with password secret, mail kept under
-# $IMAP_DIR, which is emptied at each start.
+# $IMAP_DIR, which is emptied at each start. Like a real provider it refuses messages over a size
+# limit (64 KB here).
 #   bash tools/dovecot.sh start | stop
 set -e
 DIR=${IMAP_DIR:-/tmp/gmailmigrator-imap}
@@ -30,6 +31,12 @@ userdb {
   args = $DIR/passwd
 }
 mail_location = sdbox:$DIR/mail/%u
+mail_plugins = quota
+plugin {
+  quota = count:User quota
+  quota_vsizes = yes
+  quota_max_mail_size = 64k
+}
 namespace inbox {
   inbox = yes
   separator = /
