@@ -491,9 +491,9 @@ namespace vMailOLMtoPSTConverter
 
                                             {
 
-                                                // If no folder can be resolved, CurrentFolder is
-                                                // null and ImportOffice365Server skips every message
-                                                // of this folder.
+                                                // If no folder can be resolved or selected,
+                                                // CurrentFolder is null and ImportOffice365Server
+                                                // skips every message of this folder.
                                                 CurrentFolder = InitFolderPathID(SaveFolderPath, "");
                                                 // Subscribing as well makes the folder appear in
                                                 // clients that list only subscribed folders.
@@ -504,7 +504,10 @@ namespace vMailOLMtoPSTConverter
                                             }
                                             catch (Exception ex)
                                             {
-
+                                                if (imapclientservices.CurrentFolder?.Name != CurrentFolder?.Name)
+                                                {
+                                                    CurrentFolder = null;
+                                                }
                                             }
 
 
@@ -624,7 +627,7 @@ namespace vMailOLMtoPSTConverter
                                 }
 
                         }
-                        sourceFileListObj.Status = "Completed";
+                        sourceFileListObj.Status = cancel_process ? "Cancelled" : "Completed";
                         if (this.buttonImport.InvokeRequired)
                         {
                             this.buttonImport.Invoke(new MethodInvoker(delegate ()
@@ -639,7 +642,11 @@ namespace vMailOLMtoPSTConverter
                     }
 
                     string endText = "Saving process has been completed successfully";
-                    if (errormessage != "")
+                    if (cancel_process)
+                    {
+                        endText = "Saving process has been cancelled";
+                    }
+                    else if (errormessage != "")
                     {
                         endText = "Saving process has been completed with errors : " + System.Environment.NewLine + errormessage;
                     }
@@ -665,9 +672,14 @@ namespace vMailOLMtoPSTConverter
                         this.toolStripStatusL1.Text = endText;
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    this.buttonImport.Invoke(new MethodInvoker(delegate ()
+                    {
+                        this.buttonImport.Enabled = true;
+                        this.buttonCancel.Text = "Exit";
+                        this.toolStripStatusL1.Text = ex.Message;
+                    }));
                 }
 
             }
@@ -782,6 +794,7 @@ namespace vMailOLMtoPSTConverter
                     BackgroundWorker bw = new BackgroundWorker();
 
                     bw.DoWork += new DoWorkEventHandler(LoadData);
+                    buttonImport.Enabled = false;
                     bw.RunWorkerAsync();
                 }
                 catch (Exception ex)
