@@ -260,11 +260,18 @@ public class GMailMigratorTests
         string name = "cancel" + Run;
         GMailMigrator form = Start(Olm(name, Emails("Inbox", 20).Concat(Emails("Sent", 2)).ToArray()));
         var cancel = Find<Button>(form, "buttonCancel");
-        Find<Button>(form, "buttonImport").PerformClick();
-        WaitFor(() => cancel.Text == "Cancel");
-        cancel.PerformClick();
-        WaitFor(() => cancel.Text == "Exit");
-        Assert.True(Read(name + ".olm/Inbox").Count <= 1);
+        // Clicked while the run waits for the window to show its first folder, so the click does
+        // not race the run.
+        Find<Label>(form, "labelFol").TextChanged += (sender, e) =>
+        {
+            if (cancel.Text == "Cancel")
+            {
+                cancel.PerformClick();
+            }
+        };
+        Import(form);
+        Assert.Equal("Exit", cancel.Text);
+        Assert.Empty(Read(name + ".olm/Inbox"));
         Assert.Null(Read(name + ".olm/Sent"));
         cancel.PerformClick();
         Assert.True(form.IsDisposed);
