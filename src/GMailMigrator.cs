@@ -67,39 +67,39 @@ namespace vMailOLMtoPSTConverter
                 // Fills in only entries whose Mailbox is empty; preset mappings are kept. The
                 // first mailbox whose part before "@" matches the file name's part before "@",
                 // ignoring case, wins. Otherwise defaultusername is used.
-                foreach (var csgb in sourceFileListData)
+                foreach (var sourceFile in sourceFileListData)
                 {
-                    if (string.IsNullOrEmpty(csgb.Mailbox))
+                    if (string.IsNullOrEmpty(sourceFile.Mailbox))
                     {
                         try
                         {
-                            csgb.Status = "Pending";
+                            sourceFile.Status = "Pending";
                             bool isauto = false;
-                            string sfile = csgb.FileName;
-                            string[] sftg = sfile.Split('@');
-                            if (sftg.Count() > 1)
+                            string fileUser = sourceFile.FileName;
+                            string[] fileNameParts = fileUser.Split('@');
+                            if (fileNameParts.Count() > 1)
                             {
-                                sfile = sftg[0];
+                                fileUser = fileNameParts[0];
                             }
 
 
 
-                            foreach (string ucvd in MailBoxList)
+                            foreach (string mailbox in MailBoxList)
                             {
                                 try
                                 {
-                                    string uc2 = "";
-                                    string[] ftg = ucvd.Split('@');
-                                    if (ftg.Count() > 1)
+                                    string mailboxUser = "";
+                                    string[] mailboxParts = mailbox.Split('@');
+                                    if (mailboxParts.Count() > 1)
                                     {
-                                        // A mailbox without "@" leaves uc2 empty and so never
-                                        // matches a non-empty file name.
-                                        uc2 = ftg[0];
+                                        // A mailbox without "@" leaves mailboxUser empty and so
+                                        // never matches a non-empty file name.
+                                        mailboxUser = mailboxParts[0];
                                     }
-                                    if (sfile.ToLower() == uc2.ToLower())
+                                    if (fileUser.ToLower() == mailboxUser.ToLower())
                                     {
                                         isauto = true;
-                                        csgb.Mailbox = ucvd;
+                                        sourceFile.Mailbox = mailbox;
                                         break;
                                     }
                                 }
@@ -109,7 +109,7 @@ namespace vMailOLMtoPSTConverter
                             }
                             if (!isauto)
                             {
-                                csgb.Mailbox = defaultusername;
+                                sourceFile.Mailbox = defaultusername;
                             }
                         }
                         catch
@@ -216,9 +216,9 @@ namespace vMailOLMtoPSTConverter
                 // left as is.
                 folderPath = folderPath.Replace("INBOX", "Inbox");
 
-                Aspose.Email.Clients.Imap.ImapFolderInfo inboxInfo1 = null;
+                Aspose.Email.Clients.Imap.ImapFolderInfo folderInfo = null;
 
-                string flr = "";
+                string builtPath = "";
                 string sourcePath = folderPath;
                 while (true)
                 {
@@ -234,36 +234,36 @@ namespace vMailOLMtoPSTConverter
                     folderPath = folderPath.Replace("/", " ");
                     folderPath = folderPath.Replace("[", "");
                     folderPath = folderPath.Replace("]", "");
-                    flr = "";
+                    builtPath = "";
                     bool retry = false;
                     try
                     {
-                        var foldeTestArr = folderPath.Split(new string[] { "\\", "/" }, StringSplitOptions.RemoveEmptyEntries);
-                        foreach (var fo in foldeTestArr)
+                        var folderSegments = folderPath.Split(new string[] { "\\", "/" }, StringSplitOptions.RemoveEmptyEntries);
+                        foreach (var segment in folderSegments)
                         {
                             try
                             {
-                                if (!string.IsNullOrEmpty(fo))
+                                if (!string.IsNullOrEmpty(segment))
                                 {
-                                    flr += fo;
-                                    if (!imapclientservices.ExistFolder(flr))
+                                    builtPath += segment;
+                                    if (!imapclientservices.ExistFolder(builtPath))
                                     {
-                                        imapclientservices.CreateFolder(flr);
+                                        imapclientservices.CreateFolder(builtPath);
                                     }
-                                    // flr always ends with the server delimiter, and the Substring
-                                    // below removes that one trailing character. With delimiter
-                                    // "/", "a.olm\Inbox\Work" builds "a.olm/Inbox/Work/" and ends
-                                    // as "a.olm/Inbox/Work".
-                                    flr += imapclientservices.Delimiter;
+                                    // builtPath always ends with the server delimiter, and the
+                                    // Substring below removes that one trailing character. With
+                                    // delimiter "/", "a.olm\Inbox\Work" builds "a.olm/Inbox/Work/"
+                                    // and ends as "a.olm/Inbox/Work".
+                                    builtPath += imapclientservices.Delimiter;
                                 }
                             }
                             catch (Exception dr)
                             {
                                 // Each failing segment restarts the whole path with an "Inbox"
                                 // prefix while counter is at most 5. Later failures are not
-                                // retried and that segment is left out of flr. prefixInbox is a
-                                // field, so once set it also applies to every later folder of the
-                                // run.
+                                // retried and that segment is left out of builtPath. prefixInbox
+                                // is a field, so once set it also applies to every later folder of
+                                // the run.
                                 if (counter <= 5)
                                 {
                                     counter++;
@@ -272,7 +272,7 @@ namespace vMailOLMtoPSTConverter
                                     break;
                                 }
                                 counter++;
-                                flr = flr.Remove(flr.Length - fo.Length);
+                                builtPath = builtPath.Remove(builtPath.Length - segment.Length);
                             }
                         }
                         if (retry)
@@ -286,19 +286,19 @@ namespace vMailOLMtoPSTConverter
                         break;
                     }
                 }
-                folderPath = flr.Substring(0, flr.Length - 1);
+                folderPath = builtPath.Substring(0, builtPath.Length - 1);
 
 
                 if (imapclientservices.ExistFolder(folderPath))
                 {
-                    inboxInfo1 = imapclientservices.GetFolderInfo(folderPath);
+                    folderInfo = imapclientservices.GetFolderInfo(folderPath);
                 }
                 else
                 {
                     imapclientservices.CreateFolder(folderPath);
-                    inboxInfo1 = imapclientservices.GetFolderInfo(folderPath);
+                    folderInfo = imapclientservices.GetFolderInfo(folderPath);
                 }
-                return inboxInfo1;
+                return folderInfo;
             }
             catch (Exception ex)
             {
