@@ -356,20 +356,20 @@ namespace vMailOLMtoPSTConverter
         /// </summary>
         private List<OLMFolderFiles> getOLMCurrentFolderFileList(string folderpath)
         {
-            List<OLMFolderFiles> olmFolderFilesgb = new List<OLMFolderFiles>();
+            List<OLMFolderFiles> folderFiles = new List<OLMFolderFiles>();
             try
             {
                 if (!globalsoFileList.isFiletoFolderOption)
                 {
                     if (globalsoFileList.olmfileInfo != null)
                     {
-                        foreach (var oCur in globalsoFileList.olmfileInfo)
+                        foreach (var fileInfo in globalsoFileList.olmfileInfo)
                         {
-                            if (folderpath == oCur.FolderPath && oCur.FileName.ToLower().Contains(".xml"))
+                            if (folderpath == fileInfo.FolderPath && fileInfo.FileName.ToLower().Contains(".xml"))
                             {
-                                OLMFolderFiles fds = new OLMFolderFiles();
-                                fds.entry = oCur.entry;
-                                olmFolderFilesgb.Add(fds);
+                                OLMFolderFiles folderFile = new OLMFolderFiles();
+                                folderFile.entry = fileInfo.entry;
+                                folderFiles.Add(folderFile);
                             }
 
                         }
@@ -379,13 +379,13 @@ namespace vMailOLMtoPSTConverter
                 {
                     if (_olm_Current_selected_Folder != null && _olm_Current_selected_Folder.message_fileList != null)
                     {
-                        foreach (var filegb in _olm_Current_selected_Folder.message_fileList)
+                        foreach (var messageFile in _olm_Current_selected_Folder.message_fileList)
                         {
-                            if (File.Exists(filegb))
+                            if (File.Exists(messageFile))
                             {
-                                OLMFolderFiles fds = new OLMFolderFiles();
-                                fds.message_file = filegb;
-                                olmFolderFilesgb.Add(fds);
+                                OLMFolderFiles folderFile = new OLMFolderFiles();
+                                folderFile.message_file = messageFile;
+                                folderFiles.Add(folderFile);
                             }
                         }
                     }
@@ -396,7 +396,7 @@ namespace vMailOLMtoPSTConverter
             {
 
             }
-            return olmFolderFilesgb;
+            return folderFiles;
         }
         /// <summary>
         /// Runs on a BackgroundWorker thread, so every control update goes through Invoke when
@@ -482,9 +482,9 @@ namespace vMailOLMtoPSTConverter
                                         nodeText = oFolder.FolderPath;
                                         olmreader._olm_Current_selected_Folder = _olm_Current_selected_Folder = oFolder;
 
-                                        List <OLMFolderFiles> olmFolderFilesgb3 = new List<OLMFolderFiles>();
-                                        olmFolderFilesgb3 = getOLMCurrentFolderFileList(nodeText);
-                                        messageTotalCount = olmFolderFilesgb3.Count;
+                                        List <OLMFolderFiles> folderFiles = new List<OLMFolderFiles>();
+                                        folderFiles = getOLMCurrentFolderFileList(nodeText);
+                                        messageTotalCount = folderFiles.Count;
                                         if (messageTotalCount > 0)
                                         {
                                             try
@@ -533,27 +533,27 @@ namespace vMailOLMtoPSTConverter
                                                     this.labelFol.Text = "Current Running Folder : " + SaveFolderPath;
                                                 }
 
-                                                if (olmFolderFilesgb3.Count > 0)
+                                                if (folderFiles.Count > 0)
                                                 {
                                                     int foldermessageindex = 0;
-                                                    foreach (OLMFolderFiles mgf in olmFolderFilesgb3)
+                                                    foreach (OLMFolderFiles folderFile in folderFiles)
                                                     {
                                                         try
                                                         {
                                                             if (cancel_process)
                                                                 break;
-                                                            OLMMessageInfo oliteminfo = null;
+                                                            OLMMessageInfo messageInfo = null;
                                                             if (!globalsoFileList.isFiletoFolderOption)
                                                             {
-                                                                oliteminfo = olmreader.ExtractOLMMessageNew(olmreader.zipfile, mgf.entry, mgf.entry.FileName);
+                                                                messageInfo = olmreader.ExtractOLMMessageNew(olmreader.zipfile, folderFile.entry, folderFile.entry.FileName);
                                                             }
                                                             else
                                                             {
-                                                                oliteminfo = olmreader.ExtractOLMMessageNew(mgf.message_file, globalsoFileList.isFiletoFolderOption);
+                                                                messageInfo = olmreader.ExtractOLMMessageNew(folderFile.message_file, globalsoFileList.isFiletoFolderOption);
                                                             }
 
 
-                                                            if (oliteminfo != null && oliteminfo.messagetype == "email")
+                                                            if (messageInfo != null && messageInfo.messagetype == "email")
                                                             {
                                                                 // Trial cap. foldermessageindex counts email items
                                                                 // that reached this point, including ones filtered
@@ -569,7 +569,7 @@ namespace vMailOLMtoPSTConverter
                                                                 try
                                                                 {
 
-                                                                    var msg = olmreader.CreateMapiMessage(oliteminfo);
+                                                                    var msg = olmreader.CreateMapiMessage(messageInfo);
 
                                                                     // Only items whose class contains none of these
                                                                     // substrings are appended. They still count toward
@@ -724,12 +724,12 @@ namespace vMailOLMtoPSTConverter
         {
             if (!string.IsNullOrEmpty(append))
             {
-                var sbString = append.Split('\\');
-                foreach (string sb in sbString)
+                var parts = append.Split('\\');
+                foreach (string part in parts)
                 {
-                    if (!string.IsNullOrEmpty(sb))
+                    if (!string.IsNullOrEmpty(part))
                     {
-                        sourcePath = Path.Combine(sourcePath, sb);
+                        sourcePath = Path.Combine(sourcePath, part);
                     }
                 }
             }
@@ -775,11 +775,11 @@ namespace vMailOLMtoPSTConverter
         public string GetFormNumber()
         {
             byte[] buffer = Guid.NewGuid().ToByteArray();
-            uint iRoot = BitConverter.ToUInt32(buffer, 0)
+            uint number = BitConverter.ToUInt32(buffer, 0)
                          ^ BitConverter.ToUInt32(buffer, 4)
                          ^ BitConverter.ToUInt32(buffer, 8)
                          ^ BitConverter.ToUInt32(buffer, 12);
-            return iRoot.ToString("X");
+            return number.ToString("X");
         }
         private void buttonImport_Click(object sender, EventArgs e)
         {
