@@ -404,7 +404,6 @@ namespace vMailOLMtoPSTConverter
         /// </summary>
         private void LoadData(object sender, DoWorkEventArgs doWorkEventArgs)
         {
-            string nodeText;
             if (sourceFileListData.Count == 0)
             {
 
@@ -479,11 +478,9 @@ namespace vMailOLMtoPSTConverter
                                     SaveFolderPath = SaveFolderPath.Replace("$", "");
                                     if (!oFolder.FolderPath.Contains(@"com.microsoft.__Attachments") & !string.IsNullOrEmpty(SaveFolderPath))
                                     {
-                                        nodeText = oFolder.FolderPath;
                                         olmreader._olm_Current_selected_Folder = _olm_Current_selected_Folder = oFolder;
 
-                                        List <OLMFolderFiles> folderFiles = new List<OLMFolderFiles>();
-                                        folderFiles = getOLMCurrentFolderFileList(nodeText);
+                                        List<OLMFolderFiles> folderFiles = getOLMCurrentFolderFileList(oFolder.FolderPath);
                                         messageTotalCount = folderFiles.Count;
                                         if (messageTotalCount > 0)
                                         {
@@ -587,8 +584,7 @@ namespace vMailOLMtoPSTConverter
                                                                             this.progressBar1.Value = foldermessageindex;
                                                                             if (msg.Subject != null)
                                                                             {
-                                                                                string msgfgcs = "Please wait Saving Message : (" + foldermessageindex.ToString() + "/" + messageTotalCount.ToString() + " Items) " + System.Environment.NewLine + msg.Subject.ToString();
-                                                                                this.toolStripStatusL1.Text = msgfgcs;
+                                                                                this.toolStripStatusL1.Text = "Please wait Saving Message : (" + foldermessageindex.ToString() + "/" + messageTotalCount.ToString() + " Items) " + System.Environment.NewLine + msg.Subject;
                                                                             }
                                                                         }));
                                                                     }
@@ -596,8 +592,7 @@ namespace vMailOLMtoPSTConverter
                                                                     {
                                                                         if (msg.Subject != null)
                                                                         {
-                                                                            string msgfgcs = "Please wait Saving Message : (" + foldermessageindex.ToString() + "/" + messageTotalCount.ToString() + " Items) " + System.Environment.NewLine + msg.Subject.ToString();
-                                                                            this.toolStripStatusL1.Text = msgfgcs;
+                                                                            this.toolStripStatusL1.Text = "Please wait Saving Message : (" + foldermessageindex.ToString() + "/" + messageTotalCount.ToString() + " Items) " + System.Environment.NewLine + msg.Subject;
                                                                         }
                                                                     }
                                                                 }
@@ -742,9 +737,8 @@ namespace vMailOLMtoPSTConverter
                 // The message goes to the server by file path, so it is first written as EML under
                 // a random name in tempPath.
                 string savedmsg = PathCombine(tempPath, "\\temp-" + GetFormNumber() + ".eml");
-                Aspose.Email.SaveOptions op = Aspose.Email.SaveOptions.DefaultEml;
 
-                message.Save(savedmsg, op);
+                message.Save(savedmsg, Aspose.Email.SaveOptions.DefaultEml);
 
                 try
                 {
